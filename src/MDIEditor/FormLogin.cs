@@ -238,7 +238,7 @@ namespace MDIEditor
 
 			client.Timeout = TimeSpan.FromSeconds(300);
 
-	        var url = "https://licensing.example:8443/ords/app/auth/get_inf";
+	        var url = System.Configuration.ConfigurationManager.AppSettings["LicenceServiceUrl"];
 
 			var response = await client.PostAsync(url, postdata);
 
