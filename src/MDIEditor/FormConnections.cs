@@ -100,12 +100,12 @@ namespace MDIEditor
             if (gridConnections.CurrentRow != null)
             {
                 DataGridViewCellCollection cells = gridConnections.CurrentRow.Cells;
-                txtName.Text = cells[1].Value.ToString();
-                txtType.Text = cells[2].Value.ToString();
-                txtUrl.Text = cells[3].Value.ToString();
-                txtUser.Text = cells[4].Value.ToString();
-                txtPass.Text = cells[5].Value.ToString();
-                chkConfigured.Checked = cells[6].Value.ToString() == "Y";
+                txtName.Text = Convert.ToString(cells[1].Value);
+                txtType.Text = Convert.ToString(cells[2].Value);
+                txtUrl.Text = Convert.ToString(cells[3].Value);
+                txtUser.Text = Convert.ToString(cells[4].Value);
+                txtPass.Text = Convert.ToString(cells[5].Value);
+                chkConfigured.Checked = Convert.ToString(cells[6].Value) == "Y";
             }
         }
 

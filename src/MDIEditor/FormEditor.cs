@@ -273,7 +273,7 @@ namespace MDIEditor
                 f1.ShowDialog();
                 
             }
-            gridResult.DataSource = new DataGridView();
+            gridResult.DataSource = new DataTable();
             // When workStatus is 1, this block resets it to 0 and the next block then runs in the
             // same click. A click therefore always ends in executeSQL.
             if (workStatus == 1)

@@ -97,13 +97,13 @@ namespace MDIEditor
 	        }
 
 	        FormEditor.completeQuery = this.queryExecute;
-	        Dispose();
+	        Close();
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
 	        FormEditor.completeQuery = "";
-	        Dispose();
+	        Close();
         }
 
         private void FormParamBind_Load(object sender, EventArgs e)

@@ -18,6 +18,8 @@ namespace MDIEditor
         /// </summary>
         private static readonly Dictionary<string, string> paramValues = new Dictionary<string, string>();
 
+        private static readonly string ProgramFolder = Path.GetDirectoryName(typeof(SystemUtils).Assembly.Location);
+
         public static string ToBase64(string text)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
@@ -36,12 +38,12 @@ namespace MDIEditor
 
         public static string[] fndTables()
         {
-            return File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FusionTables.txt"));
+            return File.ReadAllLines(Path.Combine(ProgramFolder, "FusionTables.txt"));
         }
 
         public static string[] fndViews()
         {
-            return File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FusionViews.txt"));
+            return File.ReadAllLines(Path.Combine(ProgramFolder, "FusionViews.txt"));
         }
 
         /// <summary>

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Text.RegularExpressions;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace FastColoredTextBoxNS
@@ -27,6 +27,13 @@ namespace FastColoredTextBoxNS
     {
         internal readonly List<AutocompleteItem> allItems = new List<AutocompleteItem>();
 
+        public AutocompleteListView()
+        {
+            // The list never takes the focus, so the editor keeps the keys.
+            SetStyle(ControlStyles.Selectable, false);
+            IntegralHeight = false;
+        }
+
         public void SetAutocompleteItems(IEnumerable<AutocompleteItem> items)
         {
             allItems.Clear();
@@ -34,26 +41,29 @@ namespace FastColoredTextBoxNS
         }
     }
 
-    // Opens below the caret when the word being typed has two or more characters matching
-    // SearchPattern, and lists the items that contain it. The editor passes its keys here first.
+    // When a typed character leaves two or more SearchPattern characters before the caret, lists
+    // below the caret the items containing them (those starting with them first, 500 at most).
+    // The editor hands its keys to ProcessKey first.
     public class AutocompleteMenu
     {
-        private const int MaxShown = 500;
         private readonly FastColoredTextBox tb;
-        private readonly ToolStripDropDown dropDown;
-        private readonly ToolStripControlHost host;
+        private readonly Form popup = new Popup();
 
         public AutocompleteMenu(FastColoredTextBox tb)
         {
             this.tb = tb;
             tb.autocompleteMenu = this;
             SearchPattern = @"[\w\.]";
-            Items = new AutocompleteListView { IntegralHeight = false, BorderStyle = BorderStyle.None };
+            Items = new AutocompleteListView();
             Items.MouseDoubleClick += (sender, e) => Choose();
-            Items.KeyDown += (sender, e) => e.Handled = ProcessKey(e.KeyData);
-            host = new ToolStripControlHost(Items) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
-            dropDown = new ToolStripDropDown { AutoClose = false, Padding = Padding.Empty };
-            dropDown.Items.Add(host);
+            popup.Controls.Add(Items);
+            tb.LostFocus += (sender, e) => tb.BeginInvoke(new MethodInvoker(() =>
+            {
+                if (!tb.Focused)
+                {
+                    Close();
+                }
+            }));
         }
 
         public string SearchPattern { get; set; }
@@ -62,89 +72,87 @@ namespace FastColoredTextBoxNS
 
         internal bool Visible
         {
-            get { return dropDown.Visible; }
+            get { return popup.Visible; }
         }
 
-        // After a character is typed: show the matching items, or close when there are none.
+        // A borderless window. (Under Mono a drop-down menu would take the keyboard.)
+        private class Popup : Form
+        {
+            public Popup()
+            {
+                FormBorderStyle = FormBorderStyle.None;
+                ShowInTaskbar = false;
+                StartPosition = FormStartPosition.Manual;
+            }
+
+            protected override bool ShowWithoutActivation
+            {
+                get { return true; }
+            }
+        }
+
+        // Called after a character is typed.
         internal void TextTyped()
         {
             int start = WordStart();
             string word = tb.Text.Substring(start, tb.SelectionStart - start);
-            if (tb.SelectionLength > 0 || word.Length < 2)
-            {
-                Close();
-                return;
-            }
-            List<AutocompleteItem> first = new List<AutocompleteItem>();
-            List<AutocompleteItem> rest = new List<AutocompleteItem>();
-            foreach (AutocompleteItem item in Items.allItems)
-            {
-                int at = item.Text.IndexOf(word, StringComparison.OrdinalIgnoreCase);
-                if (at >= 0 && first.Count + rest.Count < MaxShown)
-                {
-                    (at == 0 ? first : rest).Add(item);
-                }
-            }
-            first.AddRange(rest);
-            if (first.Count == 0)
+            AutocompleteItem[] found = tb.SelectionLength > 0 || word.Length < 2 ? new AutocompleteItem[0]
+                : Items.allItems.Where(i => i.Text.IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0)
+                .OrderBy(i => !i.Text.StartsWith(word, StringComparison.OrdinalIgnoreCase)).Take(500).ToArray();
+            if (found.Length == 0)
             {
                 Close();
                 return;
             }
             Items.BeginUpdate();
             Items.Items.Clear();
-            Items.Items.AddRange(first.ToArray());
+            Items.Items.AddRange(found);
             Items.SelectedIndex = 0;
             Items.EndUpdate();
-            int height = Items.ItemHeight * first.Count + 4;
-            if (Items.MaximumSize.Height > 0)
-            {
-                height = Math.Min(height, Items.MaximumSize.Height);
-            }
-            host.Size = new Size(Items.Width, height);
-            Items.Size = host.Size;
+            Items.Height = Items.ItemHeight * found.Length + Items.Height - Items.ClientSize.Height;
             Point place = tb.GetPositionFromCharIndex(start);
             place.Y += tb.Font.Height + 2;
-            if (!dropDown.Visible)
+            popup.ClientSize = Items.Size;
+            popup.Location = tb.PointToScreen(place);
+            if (!popup.Visible)
             {
-                dropDown.Show(tb, place);
-            }
-            else
-            {
-                dropDown.Location = tb.PointToScreen(place);
+                // Mono activates the popup all the same, so the editor's window is activated again.
+                Form owner = tb.TopLevelControl as Form;
+                bool hadFocus = tb.Focused;
+                popup.Show(owner);
+                owner?.Activate();
+                if (hadFocus)
+                {
+                    tb.Focus();
+                }
             }
         }
 
         // Keys while the list is open; true when the key was used here.
         internal bool ProcessKey(Keys key)
         {
-            if (!Visible)
+            if (!Visible || (key == Keys.Tab && !AllowTabKey))
             {
                 return false;
             }
-            switch (key)
+            if (key == Keys.Up || key == Keys.Down)
             {
-                case Keys.Up:
-                    Items.SelectedIndex = Math.Max(Items.SelectedIndex - 1, 0);
-                    return true;
-                case Keys.Down:
-                    Items.SelectedIndex = Math.Min(Items.SelectedIndex + 1, Items.Items.Count - 1);
-                    return true;
-                case Keys.Escape:
-                    Close();
-                    return true;
-                case Keys.Tab:
-                    if (!AllowTabKey)
-                    {
-                        return false;
-                    }
-                    Choose();
-                    return true;
-                case Keys.Enter:
-                    Choose();
-                    return true;
+                int index = Items.SelectedIndex + (key == Keys.Up ? -1 : 1);
+                Items.SelectedIndex = Math.Max(0, Math.Min(index, Items.Items.Count - 1));
             }
-            return false;
+            else if (key == Keys.Enter || key == Keys.Tab)
+            {
+                Choose();
+            }
+            else if (key == Keys.Escape)
+            {
+                Close();
+            }
+            else
+            {
+                return false;
+            }
+            return true;
         }
 
         // Puts the chosen item in place of the word before the caret.
@@ -152,35 +160,23 @@ namespace FastColoredTextBoxNS
         {
             AutocompleteItem item = Items.SelectedItem as AutocompleteItem;
             Close();
-            if (item == null)
+            if (item != null)
             {
-                return;
+                int start = WordStart();
+                tb.Select(start, tb.SelectionStart - start);
+                tb.SelectedText = item.Text;
+                tb.Focus();
             }
-            int start = WordStart();
-            tb.Select(start, tb.SelectionStart - start);
-            tb.SelectedText = item.Text;
-            tb.Focus();
         }
 
-        // Where the word of SearchPattern characters that ends at the caret begins.
         private int WordStart()
         {
-            Regex one = new Regex("^" + SearchPattern + "$");
-            string text = tb.Text;
-            int start = Math.Min(tb.SelectionStart, text.Length);
-            while (start > 0 && one.IsMatch(text[start - 1].ToString()))
-            {
-                start--;
-            }
-            return start;
+            return new Range(tb, tb.SelectionStart, tb.SelectionStart).GetFragment(SearchPattern).Start;
         }
 
         internal void Close()
         {
-            if (dropDown.Visible)
-            {
-                dropDown.Close();
-            }
+            popup.Hide();
         }
     }
 }

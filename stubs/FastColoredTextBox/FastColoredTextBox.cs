@@ -1,9 +1,10 @@
 // Small replacement for the FastColoredTextBox control, written for this program, with only the
-// members the editor uses. It is a RichTextBox: styles are shown by colouring the text itself.
+// members the editor uses. It is a RichTextBox whose styles colour the text itself.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -39,24 +40,23 @@ namespace FastColoredTextBoxNS
 
     public class FastColoredTextBox : RichTextBox, ISupportInitialize
     {
-        internal static readonly Color KeywordColor = Color.Blue;
-        internal static readonly Color StringColor = Color.Brown;
-        internal static readonly Color CommentColor = Color.Green;
-        internal static readonly Color NumberColor = Color.DarkMagenta;
+        internal static readonly Style KeywordStyle = new TextStyle(Color.Blue);
+        internal static readonly Style StringStyle = new TextStyle(Color.Brown);
+        internal static readonly Style CommentStyle = new TextStyle(Color.Green);
+        internal static readonly Style NumberStyle = new TextStyle(Color.DarkMagenta);
 
         private static readonly HashSet<string> keywords = new HashSet<string>(
-            ("ACCESS ADD ALL ALTER AND ANY AS ASC BEGIN BETWEEN BY CASE CAST CHAR CHECK COLUMN COMMENT "
-            + "COMMIT CONNECT CONSTRAINT CREATE CROSS CURRENT DATE DECIMAL DECLARE DEFAULT DELETE DESC "
-            + "DISTINCT DROP ELSE ELSIF END EXCEPT EXISTS FETCH FIRST FOR FOREIGN FROM FULL FUNCTION "
-            + "GRANT GROUP HAVING IF IN INDEX INNER INSERT INTEGER INTERSECT INTO IS JOIN KEY LEFT "
-            + "LEVEL LIKE LOOP MERGE MINUS NATURAL NEXT NOT NULL NUMBER OF OFFSET ON ONLY OR ORDER "
-            + "OUTER OVER PACKAGE PARTITION PRIMARY PRIOR PROCEDURE REPLACE RETURN REVOKE RIGHT "
-            + "ROLLBACK ROW ROWID ROWNUM ROWS SELECT SEQUENCE SET START SYSDATE TABLE THEN TO TRIGGER "
-            + "TRUNCATE UNION UNIQUE UPDATE USING VALUES VARCHAR VARCHAR2 VIEW WHEN WHERE WITH").Split(' '),
-            StringComparer.OrdinalIgnoreCase);
+            ("ADD ALL ALTER AND ANY AS ASC BEGIN BETWEEN BY CASE CAST CHECK COLUMN COMMENT COMMIT "
+            + "CONNECT CONSTRAINT CREATE CROSS CURRENT DECLARE DEFAULT DELETE DESC DISTINCT DROP ELSE "
+            + "ELSIF END EXCEPT EXISTS FETCH FIRST FOR FOREIGN FROM FULL FUNCTION GRANT GROUP HAVING IF "
+            + "IN INDEX INNER INSERT INTERSECT INTO IS JOIN KEY LEFT LEVEL LIKE LOOP MERGE MINUS "
+            + "NATURAL NEXT NOT NULL OF OFFSET ON ONLY OR ORDER OUTER OVER PACKAGE PARTITION PRIMARY "
+            + "PRIOR PROCEDURE REPLACE RETURN REVOKE RIGHT ROLLBACK ROWID ROWNUM ROWS SELECT SET START "
+            + "SYSDATE TABLE THEN TO TRIGGER TRUNCATE UNION UNIQUE UPDATE USING VALUES VIEW WHEN WHERE "
+            + "WITH").Split(' '), StringComparer.OrdinalIgnoreCase);
 
         private static readonly Regex sqlTokens = new Regex(
-            @"(?<c>--[^\n]*|/\*.*?(\*/|$))|(?<s>'(?:[^']|'')*('|$))|(?<n>\b\d+(\.\d+)?\b)|(?<w>\b[A-Za-z_][\w$#]*)",
+            @"(?<c>--[^\n]*|/\*.*?(\*/|$))|(?<s>'(?:[^']|'')*('|$))|(?<n>\b\d+(\.\d+)?\b)|\b[A-Za-z_][\w$#]*",
             RegexOptions.Singleline);
 
         private readonly Timer selectionTimer = new Timer { Interval = 100 };
@@ -64,7 +64,6 @@ namespace FastColoredTextBoxNS
         private int savedStart;
         private int savedLength;
         internal AutocompleteMenu autocompleteMenu;
-        private bool swallowChar;
 
         public FastColoredTextBox()
         {
@@ -77,8 +76,10 @@ namespace FastColoredTextBoxNS
             selectionTimer.Tick += SelectionTimerTick;
         }
 
+        // Raised on edits and when Text is set, never by styling.
         public new event EventHandler<TextChangedEventArgs> TextChanged;
 
+        // Raised once the caret or selection has stopped moving for 100 ms.
         public event EventHandler SelectionChangedDelayed;
 
         public bool AllowMacroRecording { get; set; }
@@ -105,7 +106,20 @@ namespace FastColoredTextBoxNS
         public ServiceColors ServiceColors { get; set; }
         public int Zoom { get; set; }
 
-        // Only held: the colour of selected text stays the RichTextBox's own.
+        // A null text (a new document's) leaves the text as it is.
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                if (value != null)
+                {
+                    base.Text = value;
+                }
+            }
+        }
+
+        // Only held: selected text keeps the RichTextBox's own colours.
         public new Color SelectionColor { get; set; }
 
         // The whole text, as a new range each time.
@@ -127,6 +141,7 @@ namespace FastColoredTextBoxNS
         {
         }
 
+        // Colours SQL keywords, strings, comments and numbers within args.ChangedRange.
         public virtual void OnSyntaxHighlight(TextChangedEventArgs args)
         {
             Range range = args.ChangedRange;
@@ -143,16 +158,14 @@ namespace FastColoredTextBoxNS
                 for (Match m = sqlTokens.Match(text); m.Success && m.Index < end; m = m.NextMatch())
                 {
                     int from = Math.Max(m.Index, start);
-                    int length = Math.Min(m.Index + m.Length, end) - from;
-                    if (length <= 0)
+                    Style style = m.Groups["c"].Success ? CommentStyle
+                        : m.Groups["s"].Success ? StringStyle
+                        : m.Groups["n"].Success ? NumberStyle
+                        : keywords.Contains(m.Value) ? KeywordStyle : null;
+                    if (style != null)
                     {
-                        continue;
+                        Colour(from, Math.Min(m.Index + m.Length, end) - from, style.ForeColor, Color.Empty);
                     }
-                    Color colour = m.Groups["c"].Success ? CommentColor
-                        : m.Groups["s"].Success ? StringColor
-                        : m.Groups["n"].Success ? NumberColor
-                        : keywords.Contains(m.Value) ? KeywordColor : Color.Empty;
-                    Colour(from, length, colour, Color.Empty);
                 }
             });
         }
@@ -168,77 +181,47 @@ namespace FastColoredTextBoxNS
         }
 
         // Puts CommentPrefix before each line the selection touches, or takes it away when all of
-        // those lines (blank ones aside) already have it.
+        // those lines (blank ones aside) already start with it.
         public void CommentSelected()
         {
-            string prefix = CommentPrefix;
-            if (string.IsNullOrEmpty(prefix))
-            {
-                return;
-            }
+            string prefix = CommentPrefix ?? "";
             string text = Text;
             int start = SelectionStart;
             int end = start + SelectionLength;
-            if (end > start && end > 0 && text[end - 1] == '\n')
-            {
-                end--;
-            }
+            end -= end > start && text[end - 1] == '\n' ? 1 : 0;
             int blockStart = start == 0 ? 0 : text.LastIndexOf('\n', start - 1) + 1;
-            int blockEnd = text.IndexOf('\n', end);
-            if (blockEnd < 0)
-            {
-                blockEnd = text.Length;
-            }
+            int blockEnd = text.IndexOf('\n', end) < 0 ? text.Length : text.IndexOf('\n', end);
             string[] lines = text.Substring(blockStart, blockEnd - blockStart).Split('\n');
-            bool remove = true;
-            foreach (string line in lines)
-            {
-                string trimmed = line.Trim();
-                if (trimmed.Length > 0 && !trimmed.StartsWith(prefix, StringComparison.Ordinal))
-                {
-                    remove = false;
-                }
-            }
+            bool remove = Array.TrueForAll(lines,
+                l => l.Trim().Length == 0 || l.TrimStart().StartsWith(prefix, StringComparison.Ordinal));
             for (int i = 0; i < lines.Length; i++)
             {
-                string line = lines[i];
-                if (!remove)
-                {
-                    lines[i] = prefix + line;
-                }
-                else if (line.Trim().Length > 0)
-                {
-                    int at = line.IndexOf(prefix, StringComparison.Ordinal);
-                    lines[i] = line.Remove(at, prefix.Length);
-                }
+                int at = lines[i].IndexOf(prefix, StringComparison.Ordinal);
+                lines[i] = !remove ? prefix + lines[i] : at < 0 ? lines[i] : lines[i].Remove(at, prefix.Length);
             }
-            string block = string.Join("\n", lines);
             Select(blockStart, blockEnd - blockStart);
-            ReplaceSelection(block);
+            ReplaceSelection(string.Join("\n", lines));
         }
 
         // Replaces the selected text and selects the new text.
         private void ReplaceSelection(string replacement)
         {
             int start = SelectionStart;
-            if (SelectionLength == 0 && replacement.Length == 0)
+            if (SelectionLength > 0 || replacement.Length > 0)
             {
-                return;
+                SelectedText = replacement;
+                Select(start, replacement.Length);
             }
-            SelectedText = replacement;
-            Select(start, replacement.Length);
         }
 
-        // Runs body with the user's selection saved and restored, and without raising TextChanged
-        // or the selection timer. Calls may nest.
+        // Runs body without raising TextChanged or the selection timer, and keeps the selection.
         internal void Restyle(Action body)
         {
-            if (styling == 0)
+            if (styling++ == 0)
             {
                 savedStart = SelectionStart;
                 savedLength = SelectionLength;
             }
-            styling++;
             try
             {
                 body();
@@ -247,11 +230,30 @@ namespace FastColoredTextBoxNS
             {
                 if (styling == 1)
                 {
-                    base.Select(savedStart, savedLength);
+                    if (formatText == null)
+                    {
+                        base.Select(savedStart, savedLength);
+                    }
+                    else
+                    {
+                        SelectionBackColor = BackColourAtSelection();
+                    }
+                    Invalidate();
                 }
                 styling--;
             }
         }
+
+        // Mono's RichTextBox only holds SelectionBackColor in a field, and colouring by selecting
+        // is slow there. Its text document (reached by reflection) does draw back colours, so
+        // colours go straight onto it, and the field follows the colour at the selection start.
+        private const BindingFlags inside = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        private static readonly FieldInfo documentField = typeof(TextBoxBase).GetField("document", inside);
+        private static readonly MethodInfo formatText = documentField?.FieldType.GetMethod("FormatText", inside);
+        private static readonly MethodInfo charIndexToLineTag =
+            documentField?.FieldType.GetMethod("CharIndexToLineTag", inside);
+        private static readonly Type formatSpecified =
+            typeof(TextBoxBase).Assembly.GetType("System.Windows.Forms.FormatSpecified");
 
         // Colours part of the text; an empty colour leaves that side as it is. Call inside Restyle.
         internal void Colour(int start, int length, Color fore, Color back)
@@ -260,15 +262,51 @@ namespace FastColoredTextBoxNS
             {
                 return;
             }
-            base.Select(start, length);
-            if (!fore.IsEmpty)
+            if (formatText == null)
             {
-                base.SelectionColor = fore;
+                base.Select(start, length);
+                if (!fore.IsEmpty)
+                {
+                    base.SelectionColor = fore;
+                }
+                if (!back.IsEmpty)
+                {
+                    SelectionBackColor = back;
+                }
+                return;
             }
-            if (!back.IsEmpty)
-            {
-                SelectionBackColor = back;
-            }
+            // Mono takes run widths from character widths: colouring needs no new layout.
+            object document = documentField.GetValue(this);
+            object[] from = { start, null, null, 0 };
+            object[] to = { start + length, null, null, 0 };
+            charIndexToLineTag.Invoke(document, from);
+            charIndexToLineTag.Invoke(document, to);
+            object what = Enum.ToObject(formatSpecified, (fore.IsEmpty ? 0 : 8) | (back.IsEmpty ? 0 : 2));
+            formatText.Invoke(document,
+                new[] { from[1], (int)from[3] + 1, to[1], (int)to[3] + 1, null, fore, back, what });
+        }
+
+        private Color BackColourAtSelection()
+        {
+            object start = Member(documentField.GetValue(this), "selection_start");
+            object line = Member(start, "line");
+            object tag = line.GetType().GetMethod("FindTag", inside)
+                .Invoke(line, new object[] { (int)Member(start, "pos") + 1 });
+            Color back = tag == null ? Color.Empty : (Color)Member(tag, "BackColor");
+            return back.IsEmpty ? BackColor : back;
+        }
+
+        private static object Member(object o, string name)
+        {
+            FieldInfo field = o.GetType().GetField(name, inside);
+            return field != null ? field.GetValue(o) : o.GetType().GetProperty(name, inside).GetValue(o, null);
+        }
+
+        // Mono puts the font and fore colour back on all the text when the handle is made.
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            OnSyntaxHighlight(new TextChangedEventArgs(Range));
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -282,6 +320,10 @@ namespace FastColoredTextBoxNS
 
         protected override void OnSelectionChanged(EventArgs e)
         {
+            if (formatText != null)
+            {
+                SelectionBackColor = BackColourAtSelection();
+            }
             base.OnSelectionChanged(e);
             if (styling == 0)
             {
@@ -293,46 +335,33 @@ namespace FastColoredTextBoxNS
         private void SelectionTimerTick(object sender, EventArgs e)
         {
             selectionTimer.Stop();
-            if (SelectionChangedDelayed != null)
-            {
-                SelectionChangedDelayed(this, EventArgs.Empty);
-            }
+            SelectionChangedDelayed?.Invoke(this, EventArgs.Empty);
         }
 
-        protected override bool IsInputKey(Keys keyData)
-        {
-            if (autocompleteMenu != null && autocompleteMenu.Visible && keyData == Keys.Tab)
-            {
-                return true;
-            }
-            return base.IsInputKey(keyData);
-        }
-
+        // Up, Down, Enter, Tab and Escape go to an open autocomplete list and no further. Tab
+        // otherwise puts four spaces: Mono draws a line with a tab wrongly once it is coloured.
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            swallowChar = false;
             if (autocompleteMenu != null && autocompleteMenu.ProcessKey(e.KeyData))
             {
-                swallowChar = e.KeyData == Keys.Enter || e.KeyData == Keys.Tab || e.KeyData == Keys.Escape;
                 e.Handled = true;
                 e.SuppressKeyPress = true;
                 return;
             }
             base.OnKeyDown(e);
+            if (e.KeyData == Keys.Tab && !e.Handled)
+            {
+                SelectedText = "    ";
+                e.SuppressKeyPress = true;
+            }
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if (swallowChar)
-            {
-                swallowChar = false;
-                e.Handled = true;
-                return;
-            }
             base.OnKeyPress(e);
             if (autocompleteMenu != null && !e.Handled && (!char.IsControl(e.KeyChar) || e.KeyChar == '\b'))
             {
-                // The typed character is in the text only after this event, so look afterwards.
+                // The typed character is in the text only after this event.
                 if (IsHandleCreated)
                 {
                     BeginInvoke(new MethodInvoker(autocompleteMenu.TextTyped));
@@ -346,10 +375,7 @@ namespace FastColoredTextBoxNS
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (autocompleteMenu != null)
-            {
-                autocompleteMenu.Close();
-            }
+            autocompleteMenu?.Close();
             base.OnMouseDown(e);
         }
 

@@ -21,16 +21,16 @@ namespace FastColoredTextBoxNS
         internal Color BackColor { get; set; }
     }
 
+    // A text colour, used for the syntax colours.
     public class TextStyle : Style
     {
-        public TextStyle(Color foreColor, Color backColor)
+        public TextStyle(Color foreColor)
         {
             ForeColor = foreColor;
-            BackColor = backColor;
         }
     }
 
-    // A background highlight.
+    // A light green background.
     public class MarkerStyle : Style
     {
         public MarkerStyle()
@@ -83,7 +83,7 @@ namespace FastColoredTextBoxNS
         // The word around Start made of characters that each match charPattern.
         public Range GetFragment(string charPattern)
         {
-            Regex one = new Regex("^" + charPattern + "$");
+            Regex one = new Regex("^(?:" + charPattern + ")$");
             string text = tb.Text;
             int start = Math.Min(Start, text.Length);
             int end = start;

@@ -31,7 +31,7 @@ namespace ReportService
             this.password = password;
             db = new SQLiteConnection("Data Source=:memory:");
             db.Open();
-            using (var cmd = new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.sql")), db))
+            using (var cmd = new SQLiteCommand(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ReportServer).Assembly.Location), "seed.sql")), db))
             {
                 cmd.ExecuteNonQuery();
             }
