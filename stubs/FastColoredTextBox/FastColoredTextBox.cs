@@ -130,7 +130,7 @@ namespace FastColoredTextBoxNS
 
         public Range Selection
         {
-            get { return new Range(this, SelectionStart, SelectionStart + SelectionLength); }
+            get { return new Range(this, SelectionStart, SelectionStart + SelectedText.Length); }
         }
 
         public void BeginInit()
@@ -187,7 +187,7 @@ namespace FastColoredTextBoxNS
             string prefix = CommentPrefix ?? "";
             string text = Text;
             int start = SelectionStart;
-            int end = start + SelectionLength;
+            int end = start + SelectedText.Length;
             end -= end > start && text[end - 1] == '\n' ? 1 : 0;
             int blockStart = start == 0 ? 0 : text.LastIndexOf('\n', start - 1) + 1;
             int blockEnd = text.IndexOf('\n', end) < 0 ? text.Length : text.IndexOf('\n', end);
@@ -220,7 +220,7 @@ namespace FastColoredTextBoxNS
             if (styling++ == 0)
             {
                 savedStart = SelectionStart;
-                savedLength = SelectionLength;
+                savedLength = SelectedText.Length;
             }
             try
             {

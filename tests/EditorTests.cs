@@ -1,0 +1,101 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using FastColoredTextBoxNS;
+using MDIEditor;
+using Xunit;
+
+namespace Tests
+{
+    public class EditorTests
+    {
+        private static RichTextBox Box(FormEditor editor)
+        {
+            return Ui.Get<RichTextBox>(editor, "txtEditor");
+        }
+
+        private static void Menu(FormEditor editor, string item)
+        {
+            Ui.Get<ToolStripMenuItem>(editor, item).PerformClick();
+        }
+
+        [Fact]
+        public void KeywordsAreColouredAndTheWordAtTheCaretIsMarkedElsewhere()
+        {
+            Ui.Fresh();
+            FormEditor editor = Ui.StartEditor();
+            RichTextBox box = Box(editor);
+            editor.EditorText = "select name from dual where name = 'x'";
+            box.Select(8, 0);
+            Ui.Pump();
+
+            box.Select(28, 1);
+            Color marked = box.SelectionBackColor;
+            box.Select(13, 1);
+            Color unmarked = box.SelectionBackColor;
+            Color keyword = box.SelectionColor;
+            box.Select(8, 1);
+            Color plain = box.SelectionColor;
+
+            Assert.NotEqual(box.BackColor.ToArgb(), marked.ToArgb());
+            Assert.Equal(box.BackColor.ToArgb(), unmarked.ToArgb());
+            Assert.NotEqual(plain.ToArgb(), keyword.ToArgb());
+            Assert.Equal(box.ForeColor.ToArgb(), plain.ToArgb());
+        }
+
+        [Fact]
+        public void TheContextMenuChangesCaseCommentsSelectsCopiesAndPastes()
+        {
+            Ui.Fresh();
+            FormEditor editor = Ui.StartEditor();
+            RichTextBox box = Box(editor);
+            editor.EditorText = "select a from t\nselect b from u";
+
+            box.Select(0, 8);
+            Menu(editor, "toUPPERToolStripMenuItem");
+            Assert.Equal("SELECT A from t\nselect b from u", editor.EditorText);
+            box.Select(0, 6);
+            Menu(editor, "toLowerToolStripMenuItem");
+            Assert.Equal("select A from t\nselect b from u", editor.EditorText);
+
+            box.Select(3, 15);
+            Menu(editor, "toCommentsToolStripMenuItem");
+            Assert.Equal("--select A from t\n--select b from u", editor.EditorText);
+            Menu(editor, "toCommentsToolStripMenuItem");
+            Assert.Equal("select A from t\nselect b from u", editor.EditorText);
+
+            Menu(editor, "selectALLToolStripMenuItem");
+            Assert.Equal(editor.EditorText, box.SelectedText);
+            box.Select(16, 6);
+            Menu(editor, "copyTextToolStripMenuItem");
+            Assert.Equal("select", Clipboard.GetText());
+            box.Select(0, 6);
+            Menu(editor, "pasteTextToolStripMenuItem");
+            Assert.Equal("select A from t\nselect b from u", editor.EditorText);
+            box.Select(editor.EditorText.Length, 0);
+            Menu(editor, "pasteTextToolStripMenuItem");
+            Assert.Equal("select A from t\nselect b from uselect", editor.EditorText);
+        }
+
+        [Fact]
+        public void AutocompleteOffersAndInsertsTableAndViewNames()
+        {
+            Ui.Fresh();
+            FormEditor editor = Ui.StartEditor();
+            RichTextBox box = Box(editor);
+            ListBox list = Ui.Get<AutocompleteMenu>(editor, "popupMenu").Items;
+
+            foreach (var typed in new[] { new[] { "select * from hz_part", "HZ_PARTIES" }, new[] { "select * from XLE_ES", "XLE_ESTABLISHMENT_V" } })
+            {
+                editor.EditorText = typed[0];
+                box.Select(typed[0].Length, 0);
+                Ui.Call(box, "OnKeyPress", new KeyPressEventArgs(typed[0].Last()));
+                Ui.Pump();
+                Assert.Equal(typed[1], list.Items[0].ToString());
+
+                Ui.Call(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("select * from " + typed[1], editor.EditorText);
+            }
+        }
+    }
+}
