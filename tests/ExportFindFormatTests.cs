@@ -11,7 +11,7 @@ namespace Tests
         {
             Ui.Fresh();
             FormEditor editor = Ui.StartEditor();
-            Ui.Grid(editor).DataSource = SystemUtils.ConvertCSVtoDataTable(false, "ID,NAME\n1,\"Vision Operations, Inc.\"\n2,\"Acme \"\"West\"\"\"\n");
+            Ui.Grid(editor).DataSource = SystemUtils.ConvertCSVtoDataTable(false, "ID,NAME\n1,\"Vision Operations, Inc.\"\n2,\"Acme \"\"West\"\"\nBranch\"\n");
             Ui.Pump();
             return editor;
         }
@@ -24,7 +24,7 @@ namespace Tests
 
             var messages = Ui.Answer(() => Ui.Click(editor, "btnExport_Click"), Ui.FileDialog(path));
             Assert.Equal("Data is exported in " + path, messages[0]);
-            Assert.Equal("ID,NAME\n1,\"Vision Operations, Inc.\"\n2,\"Acme \"\"West\"\"\"\n", File.ReadAllText(path).Replace("\r\n", "\n"));
+            Assert.Equal("ID,NAME\n1,\"Vision Operations, Inc.\"\n2,\"Acme \"\"West\"\"\nBranch\"\n", File.ReadAllText(path).Replace("\r\n", "\n"));
 
             Ui.Grid(editor).DataSource = null;
             Assert.Equal(new[] { "No Record To Export !!!" }, Ui.Answer(() => Ui.Click(editor, "btnExport_Click")));

@@ -48,13 +48,13 @@ namespace Tests
             Assert.Equal(new[] { "text_P_10" }, fields);
             Assert.Equal(3, Result(editor).Rows.Count);
 
-            string offered = null;
-            Ui.Run(editor, sql, form =>
+            string[] offered = null;
+            Ui.Run(editor, "select * from HZ_PARTIES where PARTY_NAME = :NAME and PARTY_ID in (:P_10, :C) and STATUS <> 'a:b' -- :D", form =>
             {
-                offered = form.Controls.OfType<TextBox>().Single().Text;
+                offered = form.Controls.OfType<TextBox>().Select(box => box.Name + "=" + box.Text).ToArray();
                 Ui.Press(form, "btnCancel");
             });
-            Assert.Equal("4", offered);
+            Assert.Equal(new[] { "text_NAME=", "text_P_10=4", "text_C=" }, offered);
             Assert.Empty(Result(editor).Rows);
         }
 

@@ -55,7 +55,7 @@ namespace Tests
             Ui.Fresh();
             FormEditor editor = Ui.StartEditor();
             DataGridView grid = Ui.Get<DataGridView>(editor, "gridResult");
-            grid.DataSource = SystemUtils.ConvertCSVtoDataTable(false, "ID,NAME,CITY\n1,Vision,Lisbon\n2,Acme,Vision Town\n");
+            grid.DataSource = SystemUtils.ConvertCSVtoDataTable(false, "ID,NAME,\"CITY (2)\"\n1,Vision,Lisbon\n2,Acme,Vision Town\n");
             Ui.Pump();
 
             Ui.Get<TextBox>(editor, "columnSearch").Text = "na";
@@ -71,7 +71,7 @@ namespace Tests
             Ui.Call(editor, "gridResult_ColumnHeaderMouseClick", grid, new DataGridViewCellMouseEventArgs(2, -1, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
             Ui.Get<ContextMenuStrip>(editor, "contextMenuGrid").Close();
             Ui.Get<ToolStripMenuItem>(editor, "contextMenuGridItemCopyHeader").PerformClick();
-            Assert.Equal("CITY", Clipboard.GetText());
+            Assert.Equal("CITY2", Clipboard.GetText());
         }
     }
 }
