@@ -52,7 +52,7 @@ namespace Tests
             Ui.Fresh();
             FormEditor editor = Ui.StartEditor();
             editor.EditorText = "select a, b from t where x = 1 order by a";
-            Ui.Click(editor, "formatSQLToolStripMenuItem_Click");
+            Ui.Call(Ui.Get<RichTextBox>(editor, "txtEditor"), "ProcessCmdKey", new Message(), Keys.Control | Keys.R);
             Assert.Equal(new[] { "SELECT a,", "       b", "FROM t", "WHERE x = 1", "ORDER BY a" }, editor.EditorText.Split('\n'));
 
             editor.EditorText = "select 1 from dual;\nselect a from t where x = 1";

@@ -93,6 +93,7 @@ namespace MDIEditor
             {
                 gridConnections.Rows.Add(row["Id"], row["X_CONN_NAME"], row["X_CONN_TYPE"], row["X_URL"], row["X_USER"], row["X_PASS"], row["X_CONFIGURED"]);
             }
+            gridConnections_SelectionChanged(gridConnections, EventArgs.Empty);
         }
 
         private void gridConnections_SelectionChanged(object sender, EventArgs e)

@@ -356,6 +356,24 @@ namespace FastColoredTextBoxNS
             }
         }
 
+        // Mono's RichTextBox does not run its context menu's shortcut keys, so this does.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (ContextMenuStrip != null)
+            {
+                foreach (ToolStripItem item in ContextMenuStrip.Items)
+                {
+                    ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+                    if (menuItem != null && menuItem.Enabled && menuItem.ShortcutKeys == keyData)
+                    {
+                        menuItem.PerformClick();
+                        return true;
+                    }
+                }
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);

@@ -155,7 +155,7 @@ namespace ReportService
             }
             catch (SQLiteException ex)
             {
-                csv = "ERRO_ERRO_ERRO" + ex.Message;
+                csv = "ERRO_ERRO_ERRO" + ex.Message.Replace(Environment.NewLine, " ");
             }
             var body = new XElement(Env + "Envelope", new XAttribute(XNamespace.Xmlns + "env", Env), new XAttribute(XNamespace.Xmlns + "ns", Pub),
                 new XElement(Env + "Body", new XElement(Pub + "runReportResponse", new XElement(Pub + "runReportReturn",
