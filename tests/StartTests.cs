@@ -47,6 +47,10 @@ namespace Tests
             Ui.Answer(() => Ui.Click(opened, "btnSaveAs_Click"), Ui.FileDialog(copy));
             Assert.Equal("select 2 from dual", File.ReadAllText(copy));
             Assert.Equal("copy.sql", opened.Text);
+
+            Ui.Answer(() => Ui.Call(opened, "txtEditor_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.O)), Ui.FileDialog(copy));
+            Assert.Equal(3, Program.formMain.MdiChildren.Length);
+            Assert.Equal("copy.sql", Program.formMain.MdiChildren.Last().Text);
         }
 
         [Fact]
