@@ -41,6 +41,16 @@ namespace Tests
             Assert.Equal(box.BackColor.ToArgb(), unmarked.ToArgb());
             Assert.NotEqual(plain.ToArgb(), keyword.ToArgb());
             Assert.Equal(box.ForeColor.ToArgb(), plain.ToArgb());
+
+            // Enter, typed inside the coloured line, splits it; the control still paints.
+            foreach (Keys key in new[] { Keys.Home, Keys.Right, Keys.Right, Keys.Right, Keys.Enter })
+            {
+                Ui.Key(box, key, key == Keys.Enter ? '\r' : '\0');
+            }
+            Assert.Equal("sel\nect name from dual where name = 'x'", editor.EditorText);
+            box.DrawToBitmap(new Bitmap(box.Width, box.Height), box.ClientRectangle);
+            box.Select(13, 4);
+            Assert.Equal(keyword.ToArgb(), box.SelectionColor.ToArgb());
         }
 
         [Fact]

@@ -39,7 +39,9 @@ namespace Tests
             string sql = "select * from XLE_ESTABLISHMENT_V where rownum < :P_10";
             string[] fields = null;
 
-            Ui.Run(editor, sql, form =>
+            editor.EditorText = sql;
+            Ui.Get<RichTextBox>(editor, "txtEditor").Select(sql.Length - 3, 0);
+            Ui.Answer(() => Ui.Key(Ui.Get<RichTextBox>(editor, "txtEditor"), Keys.Control | Keys.Enter, '\r'), form =>
             {
                 fields = form.Controls.OfType<TextBox>().Select(box => box.Name).ToArray();
                 form.Controls.OfType<TextBox>().Single().Text = "4";
@@ -47,6 +49,7 @@ namespace Tests
             });
             Assert.Equal(new[] { "text_P_10" }, fields);
             Assert.Equal(3, Result(editor).Rows.Count);
+            Assert.Equal(sql, editor.EditorText);
 
             string[] offered = null;
             Ui.Run(editor, "select * from HZ_PARTIES where PARTY_NAME = :NAME and PARTY_ID in (:P_10, :C) and STATUS <> 'a:b' -- :D", form =>

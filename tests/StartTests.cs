@@ -47,6 +47,8 @@ namespace Tests
             Ui.Answer(() => Ui.Click(opened, "btnSaveAs_Click"), Ui.FileDialog(copy));
             Assert.Equal("select 2 from dual", File.ReadAllText(copy));
             Assert.Equal("copy.sql", opened.Text);
+            opened.EditorText = "select 3 from dual";
+            Assert.Equal("copy.sql*", opened.Text);
 
             Ui.Answer(() => Ui.Call(opened, "txtEditor_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.O)), Ui.FileDialog(copy));
             Assert.Equal(3, Program.formMain.MdiChildren.Length);

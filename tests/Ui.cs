@@ -21,6 +21,12 @@ namespace Tests
 
         public static readonly string Folder = Path.Combine(Path.GetTempPath(), "zalvatra-tests-" + Guid.NewGuid().ToString("N"));
 
+        static Ui()
+        {
+            // An exception in a window's message handling fails the test, where Mono would end the program.
+            Application.ThreadException += (sender, e) => { throw e.Exception; };
+        }
+
         private static ReportServer server;
         public const string ServerUrl = "http://127.0.0.1:18085";
 
@@ -108,6 +114,17 @@ namespace Tests
                 timer.Dispose();
             }
             return messages;
+        }
+
+        /// <summary>
+        /// A key pressed in the control, through its own key handling: the key goes down, and its
+        /// character comes next from the queue, as Mono sends them.
+        /// </summary>
+        public static void Key(Control control, Keys key, char character)
+        {
+            control.BeginInvoke((Action)(() => Call(control, "WndProc", Message.Create(control.Handle, 0x102, (IntPtr)character, IntPtr.Zero))));
+            Call(control, "WndProc", Message.Create(control.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero));
+            Pump();
         }
 
         public static Control Find(Control parent, string text)

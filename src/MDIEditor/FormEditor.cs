@@ -105,6 +105,7 @@ namespace MDIEditor
             gridResult.ColumnHeadersDefaultCellStyle.Font = new Font(Control.DefaultFont, FontStyle.Bold);
             gridResult.RowPrePaint += GridResult_RowPrePaint;
             gridResult.RowPostPaint += DataGridView1_RowPostPaint;
+            txtEditor.TextChanged += TbxEditor_TextChanged;
 
             btnSave.Enabled = false;
         }

@@ -89,6 +89,17 @@ namespace FastColoredTextBoxNS
             {
                 get { return true; }
             }
+
+            // A pop-up window (WS_POPUP): a window manager leaves it alone and gives it no focus.
+            protected override CreateParams CreateParams
+            {
+                get
+                {
+                    CreateParams cp = base.CreateParams;
+                    cp.Style |= unchecked((int)0x80000000);
+                    return cp;
+                }
+            }
         }
 
         // Called after a character is typed.

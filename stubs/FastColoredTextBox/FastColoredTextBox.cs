@@ -63,6 +63,7 @@ namespace FastColoredTextBoxNS
         private int styling;
         private int savedStart;
         private int savedLength;
+        private bool runKeyDown;
         internal AutocompleteMenu autocompleteMenu;
 
         public FastColoredTextBox()
@@ -236,6 +237,7 @@ namespace FastColoredTextBoxNS
                     }
                     else
                     {
+                        TidyRuns();
                         SelectionBackColor = BackColourAtSelection();
                     }
                     Invalidate();
@@ -284,6 +286,51 @@ namespace FastColoredTextBoxNS
             object what = Enum.ToObject(formatSpecified, (fore.IsEmpty ? 0 : 8) | (back.IsEmpty ? 0 : 2));
             formatText.Invoke(document,
                 new[] { from[1], (int)from[3] + 1, to[1], (int)to[3] + 1, null, fore, back, what });
+        }
+
+        // FormatText leaves empty runs behind and splits the runs under the caret and selection;
+        // Mono's caret then lands on empty runs, and its Enter splits a line wrongly at one. So
+        // empty runs (a line's last aside) go, and the caret and selection get the run at their place.
+        private static readonly Type runType = typeof(TextBoxBase).Assembly.GetType("System.Windows.Forms.LineTag");
+        private static readonly MethodInfo findTag = runType?.GetMethod("FindTag", BindingFlags.Public | BindingFlags.Static);
+
+        private void TidyRuns()
+        {
+            object document = documentField.GetValue(this);
+            int lines = (int)Member(document, "Lines");
+            for (int i = 1; i <= lines; i++)
+            {
+                object line = document.GetType().GetMethod("GetLine", inside).Invoke(document, new object[] { i });
+                for (object run = Member(line, "tags"), next; run != null; run = next)
+                {
+                    next = Member(run, "next");
+                    if (next != null && (int)Member(run, "Length") == 0)
+                    {
+                        object previous = Member(run, "previous");
+                        if (previous == null)
+                        {
+                            line.GetType().GetField("tags", inside).SetValue(line, next);
+                        }
+                        else
+                        {
+                            runType.GetField("next", inside).SetValue(previous, next);
+                        }
+                        runType.GetField("previous", inside).SetValue(next, previous);
+                    }
+                }
+            }
+            foreach (string name in new[] { "caret", "selection_start", "selection_end", "selection_anchor" })
+            {
+                FieldInfo field = document.GetType().GetField(name, inside);
+                object marker = field.GetValue(document);
+                object line = Member(marker, "line");
+                if (line != null)
+                {
+                    marker.GetType().GetField("tag", inside)
+                        .SetValue(marker, findTag.Invoke(null, new[] { line, Member(marker, "pos") }));
+                    field.SetValue(document, marker);
+                }
+            }
         }
 
         private Color BackColourAtSelection()
@@ -342,6 +389,7 @@ namespace FastColoredTextBoxNS
         // otherwise puts four spaces: Mono draws a line with a tab wrongly once it is coloured.
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            runKeyDown = e.KeyData == (Keys.Control | Keys.Enter);
             if (autocompleteMenu != null && autocompleteMenu.ProcessKey(e.KeyData))
             {
                 e.Handled = true;
@@ -374,8 +422,16 @@ namespace FastColoredTextBoxNS
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
+        // Ctrl+Enter is the editor's run key and types nothing, up to the next key down. Its
+        // character can come while the run's dialog is open, before KeyDown is over; and the run's
+        // Escape keys (SendKeys) come from Mono's X input method as stray characters alone.
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
+            if (runKeyDown)
+            {
+                e.Handled = true;
+                return;
+            }
             base.OnKeyPress(e);
             if (autocompleteMenu != null && !e.Handled && (!char.IsControl(e.KeyChar) || e.KeyChar == '\b'))
             {
