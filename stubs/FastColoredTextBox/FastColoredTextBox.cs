@@ -293,6 +293,7 @@ namespace FastColoredTextBoxNS
         // empty runs (a line's last aside) go, and the caret and selection get the run at their place.
         private static readonly Type runType = typeof(TextBoxBase).Assembly.GetType("System.Windows.Forms.LineTag");
         private static readonly MethodInfo findTag = runType?.GetMethod("FindTag", BindingFlags.Public | BindingFlags.Static);
+        private static readonly MethodInfo getLine = documentField?.FieldType.GetMethod("GetLine", inside);
 
         private void TidyRuns()
         {
@@ -300,7 +301,7 @@ namespace FastColoredTextBoxNS
             int lines = (int)Member(document, "Lines");
             for (int i = 1; i <= lines; i++)
             {
-                object line = document.GetType().GetMethod("GetLine", inside).Invoke(document, new object[] { i });
+                object line = getLine.Invoke(document, new object[] { i });
                 for (object run = Member(line, "tags"), next; run != null; run = next)
                 {
                     next = Member(run, "next");
