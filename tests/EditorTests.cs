@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -95,17 +96,27 @@ namespace Tests
             RichTextBox box = Box(editor);
             ListBox list = Ui.Get<AutocompleteMenu>(editor, "popupMenu").Items;
 
+            Action<string> type = text =>
+            {
+                editor.EditorText = text;
+                box.Select(text.Length, 0);
+                Ui.Call(box, "OnKeyPress", new KeyPressEventArgs(text.Last()));
+                Ui.Pump();
+            };
             foreach (var typed in new[] { new[] { "select * from hz_part", "HZ_PARTIES" }, new[] { "select * from XLE_ES", "XLE_ESTABLISHMENT_V" } })
             {
-                editor.EditorText = typed[0];
-                box.Select(typed[0].Length, 0);
-                Ui.Call(box, "OnKeyPress", new KeyPressEventArgs(typed[0].Last()));
-                Ui.Pump();
+                type(typed[0]);
                 Assert.Equal(typed[1], list.Items[0].ToString());
 
-                Ui.Call(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Ui.Key(box, Keys.Enter, '\r');
                 Assert.Equal("select * from " + typed[1], editor.EditorText);
             }
+
+            // A key that takes the caret from the word closes the list: Enter then breaks the line.
+            type("select * from XLE_ES");
+            Ui.Key(box, Keys.Home, '\0');
+            Ui.Key(box, Keys.Enter, '\r');
+            Assert.Equal("\nselect * from XLE_ES", editor.EditorText);
         }
     }
 }

@@ -161,6 +161,20 @@ namespace FastColoredTextBoxNS
             }
             else
             {
+                // A key that takes the caret from the word's end closes the list and goes on.
+                switch (key & Keys.KeyCode)
+                {
+                    case Keys.Home:
+                    case Keys.End:
+                    case Keys.Left:
+                    case Keys.Right:
+                    case Keys.Up:
+                    case Keys.Down:
+                    case Keys.PageUp:
+                    case Keys.PageDown:
+                        Close();
+                        break;
+                }
                 return false;
             }
             return true;

@@ -386,8 +386,9 @@ namespace FastColoredTextBoxNS
             SelectionChangedDelayed?.Invoke(this, EventArgs.Empty);
         }
 
-        // Up, Down, Enter, Tab and Escape go to an open autocomplete list and no further. Tab
-        // otherwise puts four spaces: Mono draws a line with a tab wrongly once it is coloured.
+        // Up, Down, Enter, Tab and Escape go to an open autocomplete list and no further; other keys
+        // that move the caret close it. Tab otherwise puts four spaces: Mono draws a line with a tab
+        // wrongly once it is coloured.
         protected override void OnKeyDown(KeyEventArgs e)
         {
             runKeyDown = e.KeyData == (Keys.Control | Keys.Enter);
