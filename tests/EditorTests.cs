@@ -75,17 +75,25 @@ namespace Tests
             Menu(editor, "toCommentsToolStripMenuItem");
             Assert.Equal("select A from t\nselect b from u", editor.EditorText);
 
+            // Select All from the caret at the end of a text that ends with a line break.
+            editor.EditorText += "\n";
+            box.Select(editor.EditorText.Length, 0);
+            Ui.Pump();
             Menu(editor, "selectALLToolStripMenuItem");
             Assert.Equal(editor.EditorText, box.SelectedText);
+            // The selection is painted, also where the caret's word marks were cleared.
+            Bitmap shot = new Bitmap(box.Width, box.Height);
+            box.DrawToBitmap(shot, box.ClientRectangle);
+            Assert.Equal(SystemColors.Highlight.ToArgb(), shot.GetPixel(10, 5).ToArgb());
             box.Select(16, 6);
             Menu(editor, "copyTextToolStripMenuItem");
             Assert.Equal("select", Clipboard.GetText());
             box.Select(0, 6);
             Menu(editor, "pasteTextToolStripMenuItem");
-            Assert.Equal("select A from t\nselect b from u", editor.EditorText);
+            Assert.Equal("select A from t\nselect b from u\n", editor.EditorText);
             box.Select(editor.EditorText.Length, 0);
             Menu(editor, "pasteTextToolStripMenuItem");
-            Assert.Equal("select A from t\nselect b from uselect", editor.EditorText);
+            Assert.Equal("select A from t\nselect b from u\nselect", editor.EditorText);
         }
 
         [Fact]

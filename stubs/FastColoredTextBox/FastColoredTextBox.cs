@@ -171,6 +171,13 @@ namespace FastColoredTextBoxNS
             });
         }
 
+        // Mono's SelectAll selects nothing with the caret at the end of a text that ends with a
+        // line break; selecting by place works there.
+        public new void SelectAll()
+        {
+            Select(0, TextLength);
+        }
+
         public void UpperCase()
         {
             ReplaceSelection(SelectedText.ToUpperInvariant());
@@ -284,8 +291,10 @@ namespace FastColoredTextBoxNS
             charIndexToLineTag.Invoke(document, from);
             charIndexToLineTag.Invoke(document, to);
             object what = Enum.ToObject(formatSpecified, (fore.IsEmpty ? 0 : 8) | (back.IsEmpty ? 0 : 2));
-            formatText.Invoke(document,
-                new[] { from[1], (int)from[3] + 1, to[1], (int)to[3] + 1, null, fore, back, what });
+            // Mono paints a run's own back colour over the selection's, so the control's back
+            // colour is put on as none.
+            formatText.Invoke(document, new[] { from[1], (int)from[3] + 1, to[1], (int)to[3] + 1, null,
+                fore, back == BackColor ? Color.Empty : back, what });
         }
 
         // FormatText leaves empty runs behind and splits the runs under the caret and selection;
