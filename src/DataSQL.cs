@@ -7,8 +7,8 @@ using System.Data.SQLite;
 
 /// <summary>
 /// Data access for the local store. Every public method opens its own connection through
-/// getConnection and closes it before returning; an exception in between leaves that connection
-/// open.
+/// getConnection and closes it before returning; apart from postData, an exception in between
+/// leaves that connection open.
 /// </summary>
 public class DataSQL
 {
@@ -30,8 +30,8 @@ public class DataSQL
             if (!System.IO.File.Exists(DatabaseFileName))
             {
                 conn.Open();
-                // Any failure while building the schema is swallowed, leaving a file that exists
-                // but may lack tables; the next call sees the file and never retries creation.
+                // A failure while building the schema removes the half-built file and is passed
+                // on, so the next call builds the schema again.
                 try
                 {
                     System.Data.Common.DbCommand cmd = conn.CreateCommand();
@@ -61,7 +61,9 @@ public class DataSQL
                 }
                 catch (Exception exc)
                 {
-
+                    conn.Close();
+                    System.IO.File.Delete(DatabaseFileName);
+                    throw;
                 }
             }
             else
@@ -71,8 +73,7 @@ public class DataSQL
         }
         catch (Exception ex)
         {
-            // Only the message is kept; the inner exception type and stack are dropped, and the
-            // opened connection is not closed on this path.
+            // Only the message is kept; the inner exception type and stack are dropped.
             throw new Exception(ex.Message);
         }
         return conn;
@@ -90,8 +91,14 @@ public class DataSQL
         oCmd.Parameters.AddWithValue("@user", connUser);
         oCmd.Parameters.AddWithValue("@configured", configured);
         Console.WriteLine("postData " + oCmd.CommandText);
-        oCmd.ExecuteNonQuery();            
-        conn.Close();
+        try
+        {
+            oCmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            conn.Close();
+        }
         
     }
 
@@ -145,9 +152,7 @@ public class DataSQL
         while (oReader.Read())
         {
             Hashtable val = new Hashtable();
-            // GetInt16 narrows the Id, so ids above 32767 fail or wrap; getConexao reads the same
-            // column with GetInt32.
-            val.Add("Id", (int)oReader.GetInt16(0));
+            val.Add("Id", (int)oReader.GetInt32(0));
             val.Add("X_CONN_NAME", (String)oReader.GetString(1));
             val.Add("X_CONN_TYPE", (String)oReader.GetString(2));
             val.Add("X_PASS", (String)oReader.GetString(3));
@@ -286,7 +291,7 @@ public class DataSQL
         while (oReader.Read())
         {
             Hashtable val = new Hashtable();
-            val.Add("ID", (int)oReader.GetInt16(0));
+            val.Add("ID", (int)oReader.GetInt32(0));
             val.Add("X_SQL", (String)oReader.GetString(1));
             val.Add("X_CONN", (String)oReader.GetString(2));
             // GetString on a DATETIME column relies on the provider returning text for it, such as
@@ -343,7 +348,7 @@ public class DataSQL
         while (oReader.Read())
         {
             Hashtable val = new Hashtable();
-            val.Add("ID", (int)oReader.GetInt16(0));
+            val.Add("ID", (int)oReader.GetInt32(0));
             val.Add("X_NAME", (String)oReader.GetString(1));
             val.Add("X_SQL", (String)oReader.GetString(2));
 
@@ -408,8 +413,7 @@ public class DataSQL
         SQLiteConnection conn = getConnection();
         SQLiteCommand oCmd = conn.CreateCommand();
 
-        // Failures are swallowed, so the caller cannot tell whether the rename happened; an
-        // unknown id changes nothing.
+        // Failures are passed on to the caller; an unknown id changes nothing.
         try
         {
             oCmd.CommandText = "UPDATE XX_TAB_FAVORITES SET X_NAME = @name WHERE ID = @id; ";
@@ -420,6 +424,8 @@ public class DataSQL
         }
         catch (Exception ex)
         {
+            conn.Close();
+            throw;
         }
 
         conn.Close();

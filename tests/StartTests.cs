@@ -53,6 +53,12 @@ namespace Tests
             Ui.Answer(() => Ui.Call(opened, "txtEditor_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.O)), Ui.FileDialog(copy));
             Assert.Equal(3, Program.formMain.MdiChildren.Length);
             Assert.Equal("copy.sql", Program.formMain.MdiChildren.Last().Text);
+
+            // Closing a new window: Yes to saving, then a cancelled save dialog, keeps it and its text.
+            editor.EditorText = "select 4 from dual";
+            Ui.Answer(() => editor.Close(), form => Ui.Press(form, "Cancel"));
+            Assert.False(editor.IsDisposed);
+            Assert.Equal("select 4 from dual", editor.EditorText);
         }
 
         [Fact]

@@ -196,6 +196,13 @@ namespace MDIEditor
                 else if (dlgRes == DialogResult.Yes)
                 {
                     Save();
+                    // A cancelled save dialog leaves the text unsaved, so the form stays open.
+                    if (HasChanges)
+                    {
+                        isClosed = false;
+                        e.Cancel = true;
+                        return;
+                    }
                     isClosed = true;
                     this.Dispose();
                     this.Close();
@@ -390,10 +397,12 @@ namespace MDIEditor
 
                 btnPlay.Image = SystemUtils.Base64ToImage(DataHelpers.btnStop);
 
+                try
+                {
                 // The row limit wraps the query as a subquery filtered on ROWNUM. With the default
                 // "100" in txtRownum the text ends in "ROWNUM < 101", so at most 100 rows come
-                // back. A non-integer row limit makes int.Parse throw here, before the try block
-                // below.
+                // back. A non-integer row limit makes int.Parse throw here, and the catch below
+                // shows the error.
                 string sqlText = "SELECT * FROM ( \n" + query + "\n ) WHERE ROWNUM < " + (int.Parse(txtRownum.Text) + 1).ToString() + "    " ;
 
                 // The wrapped SQL goes to newSplit with a chunk size of one third of its length,
@@ -413,8 +422,6 @@ namespace MDIEditor
 
                 dataQuery = new DataQuery();
 
-                try
-                {
                     // Task.Run(...).Result blocks the UI thread until the report call returns. A
                     // failure inside the task reaches the catch below wrapped in an
                     // AggregateException, so ex.Message there is the wrapper's message.
@@ -593,7 +600,7 @@ namespace MDIEditor
 
 
                             gridResult.Columns[cellx].HeaderCell.Style.BackColor = Color.Yellow;
-                            gridResult.FirstDisplayedScrollingRowIndex = 1;
+                            gridResult.FirstDisplayedScrollingRowIndex = 0;
                             gridResult.FirstDisplayedScrollingColumnIndex = cellx;
 
                         }
@@ -673,8 +680,8 @@ namespace MDIEditor
         {
             int n1 = comboConnections.SelectedIndex;            
             // Ids pass through a string DataColumn, so SelectedValue is a string and is parsed
-            // back to int here. Any exception from the lookup is only written to the console, and
-            // the previous conexao is kept.
+            // back to int here. An exception from the lookup is written to the console, and
+            // clears conexao and disables Play as the placeholder does.
             string n2 = (string)comboConnections.SelectedValue;
             string n3 = comboConnections.Text;
             // Choosing the placeholder clears conexao and disables Play.
@@ -695,6 +702,8 @@ namespace MDIEditor
             catch (Exception exg)
             {
                 Console.WriteLine(exg.Message);
+                btnPlay.Enabled = false;
+                conexao = null;
             }
 
         }
@@ -816,9 +825,14 @@ namespace MDIEditor
         {
             if (e.Data.GetDataPresent(typeof(string)))
             {
-                txtEditor.PointToClient(new Point(e.X, e.Y));
-                // A drop replaces the whole editor text with the dragged string.
-                txtEditor.Text = SystemUtils.RemoveSpecialCharacters((string)e.Data.GetData(typeof(string)));
+                Point point = txtEditor.PointToClient(new Point(e.X, e.Y));
+                // A drop over the editor puts the dragged string in at the drop point, and the rest
+                // of the text stays.
+                if (txtEditor.ClientRectangle.Contains(point))
+                {
+                    txtEditor.SelectionStart = txtEditor.PointToPosition(point);
+                    txtEditor.SelectedText = SystemUtils.RemoveSpecialCharacters((string)e.Data.GetData(typeof(string)));
+                }
 
             }
 
@@ -888,10 +902,14 @@ namespace MDIEditor
 
             btnPlay.Image = SystemUtils.Base64ToImage(DataHelpers.btnStop);
 
-            string sqlText = "SELECT * FROM ( \n" + query + "\n ) WHERE ROWNUM < " + (int.Parse(txtRownum.Text) + 1).ToString();
+            try
+                {
+            // The trailing spaces pad the text, as in executeSQL, so what newSplit leaves past the
+            // three pieces is only spaces.
+            string sqlText = "SELECT * FROM ( \n" + query + "\n ) WHERE ROWNUM < " + (int.Parse(txtRownum.Text) + 1).ToString() + "    ";
 
            
-            string s = txtEditor.Text.ToString();
+            string s = sqlText;
 
             var CSQLParams = SystemUtils.newSplit(s, (int)(s.Length / 3));
 
@@ -899,22 +917,19 @@ namespace MDIEditor
             var nopeParam2 = CSQLParams.ToArray()[1].ToString();
             var nopeParam3 = CSQLParams.ToArray()[2].ToString();
 
-            // Encoding.ASCII turns every non-ASCII character into '?', so accented text does not
-            // survive into the Base64 pieces.
-            var barray1 = System.Text.Encoding.ASCII.GetBytes(nopeParam1);
+            // UTF-8, as in executeSQL, so accented text survives into the Base64 pieces.
+            var barray1 = System.Text.Encoding.UTF8.GetBytes(nopeParam1);
             var sqlencoded1 = Convert.ToBase64String(barray1);
 
-            var barray2 = System.Text.Encoding.ASCII.GetBytes(nopeParam2);
+            var barray2 = System.Text.Encoding.UTF8.GetBytes(nopeParam2);
             var sqlencoded2 = Convert.ToBase64String(barray2);
 
-            var barray3 = System.Text.Encoding.ASCII.GetBytes(nopeParam3);
+            var barray3 = System.Text.Encoding.UTF8.GetBytes(nopeParam3);
             var sqlencoded3 = Convert.ToBase64String(barray3);
 
             DataQuery dataQuery;
             dataQuery = new DataQuery();
 
-            try
-                {
                 string retString = Task.Run(() => dataQuery.callRunReport(conexao.ConnUser, conexao.ConnPass, conexao.ConnUrl, sqlencoded1, sqlencoded2, sqlencoded3)).Result;
 
                 if (retString.Contains("ERRO_ERRO_ERRO"))
@@ -963,14 +978,14 @@ namespace MDIEditor
                     // Numeric values are inserted bare, e.g. a box named "text_P_10" holding "42"
                     // turns ":P_10" into 42. Only whole integers count as numeric, so "12.5" is
                     // quoted by the catch below.
-                    queryExecute = queryExecute.Replace(":" + tb.Name.Replace("text_", ""), tb.Text);
+                    queryExecute = SystemUtils.replaceParam(queryExecute, ":" + tb.Name.Replace("text_", ""), tb.Text);
                 }
                 catch (Exception)
                 {
 
                     // Non-integer values are quoted, with embedded quotes doubled. "O'Neil"
                     // becomes 'O''Neil'.
-                    queryExecute = queryExecute.Replace(":" + tb.Name.Replace("text_", ""), "'" + tb.Text.Replace("'", "''") + "'");
+                    queryExecute = SystemUtils.replaceParam(queryExecute, ":" + tb.Name.Replace("text_", ""), "'" + tb.Text.Replace("'", "''") + "'");
                 }
             }
         }
@@ -1135,8 +1150,8 @@ namespace MDIEditor
 
                 if (open.ShowDialog(this) == DialogResult.OK)
                 {
-                    // The opened file gets its own editor window. Only this window's save state is
-                    // reset.
+                    // The opened file gets its own editor window, whose save state is reset after its
+                    // text was loaded.
                     Document document = new Document();
                     document.FilePath = open.FileName;
                     document.Text = File.ReadAllText(open.FileName);
@@ -1146,8 +1161,8 @@ namespace MDIEditor
                     act.Icon = (System.Drawing.Icon)(resources.GetObject("$this.Icon"));
                     act.ControlBox = true;
                     act.MdiParent = Program.formMain;
-                    mIsSaved = true;
-                    btnSave.Enabled = false;
+                    act.mIsSaved = true;
+                    act.btnSave.Enabled = false;
                     act.Show();
                 }
             }
@@ -1277,8 +1292,11 @@ namespace MDIEditor
 
         private void contextMenuGridItemCopyCell_Click(object sender, EventArgs e)
         {
-            int x = gridResult.CurrentCell.ColumnIndex;
-            Clipboard.SetDataObject(gridResult.CurrentCell.Value.ToString(),true);
+            if (gridResult.CurrentCell != null)
+            {
+                int x = gridResult.CurrentCell.ColumnIndex;
+                Clipboard.SetDataObject(Convert.ToString(gridResult.CurrentCell.Value),true);
+            }
         }
         private void gridResult_CellMouseMove(object sender, DataGridViewCellMouseEventArgs e)
         {                        

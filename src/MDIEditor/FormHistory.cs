@@ -87,7 +87,14 @@ namespace MDIEditor
         private void gridFavorites_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             DataGridViewRow row = gridFavorites.Rows[e.RowIndex];
-            new DataSQL().updateSQLFavorites(row.Cells[0].Value.ToString(), Convert.ToString(row.Cells[1].Value));
+            try
+            {
+                new DataSQL().updateSQLFavorites(row.Cells[0].Value.ToString(), Convert.ToString(row.Cells[1].Value));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error !");
+            }
         }
 
         private void btnDeleteFavorite_Click(object sender, EventArgs e)

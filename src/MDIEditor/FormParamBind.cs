@@ -79,6 +79,8 @@ namespace MDIEditor
 	        this.Width = 600;
 	        this.Height = top + 125;
 
+	        // Closed without Execute, as by its close box, the dialog leaves nothing to run, as Cancel does.
+	        FormEditor.completeQuery = "";
 	        this.ShowDialog();
 
         }
@@ -90,7 +92,7 @@ namespace MDIEditor
 		        if (control.GetType() == typeof(System.Windows.Forms.TextBox))
 		        {
 			        TextBox txtBox = (TextBox)control;
-			        this.queryExecute = this.queryExecute.Replace(":" + txtBox.Name.Replace("text_",""), "'" + txtBox.Text.Replace("'", "''") + "'");
+			        this.queryExecute = SystemUtils.replaceParam(this.queryExecute, ":" + txtBox.Name.Replace("text_",""), "'" + txtBox.Text.Replace("'", "''") + "'");
 
 			        SystemUtils.saveParamVale(":" + txtBox.Name.Replace("text_", ""), txtBox.Text);
 		        }

@@ -57,6 +57,15 @@ namespace MDIEditor
         }
 
         /// <summary>
+        /// The SQL with each whole placeholder name replaced by value, so ":P_1" leaves ":P_10" as
+        /// it is.
+        /// </summary>
+        public static string replaceParam(string sql, string name, string value)
+        {
+            return Regex.Replace(sql, Regex.Escape(name) + @"(?![\w$#])", m => value);
+        }
+
+        /// <summary>
         /// The text cut into consecutive pieces of size characters; the last one may be shorter.
         /// </summary>
         public static List<string> newSplit(string text, int size)

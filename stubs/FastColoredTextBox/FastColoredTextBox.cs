@@ -178,6 +178,12 @@ namespace FastColoredTextBoxNS
             Select(0, TextLength);
         }
 
+        // The place in the text nearest to a point of the control.
+        public int PointToPosition(Point point)
+        {
+            return GetCharIndexFromPosition(point);
+        }
+
         public void UpperCase()
         {
             ReplaceSelection(SelectedText.ToUpperInvariant());
