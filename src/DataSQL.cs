@@ -7,8 +7,8 @@ using System.Data.SQLite;
 
 /// <summary>
 /// Data access for the local store. Every public method opens its own connection through
-/// getConnection and closes it before returning; apart from postData, an exception in between
-/// leaves that connection open.
+/// getConnection and closes it before returning; apart from postData and updateSQLFavorites, an
+/// exception in between leaves that connection open.
 /// </summary>
 public class DataSQL
 {
@@ -422,13 +422,10 @@ public class DataSQL
             oCmd.ExecuteNonQuery();
 
         }
-        catch (Exception ex)
+        finally
         {
             conn.Close();
-            throw;
         }
-
-        conn.Close();
     }
 
 }

@@ -917,15 +917,10 @@ namespace MDIEditor
             var nopeParam2 = CSQLParams.ToArray()[1].ToString();
             var nopeParam3 = CSQLParams.ToArray()[2].ToString();
 
-            // UTF-8, as in executeSQL, so accented text survives into the Base64 pieces.
-            var barray1 = System.Text.Encoding.UTF8.GetBytes(nopeParam1);
-            var sqlencoded1 = Convert.ToBase64String(barray1);
-
-            var barray2 = System.Text.Encoding.UTF8.GetBytes(nopeParam2);
-            var sqlencoded2 = Convert.ToBase64String(barray2);
-
-            var barray3 = System.Text.Encoding.UTF8.GetBytes(nopeParam3);
-            var sqlencoded3 = Convert.ToBase64String(barray3);
+            // UTF-8 Base64, as in executeSQL, so accented text survives into the pieces.
+            var sqlencoded1 = SystemUtils.ToBase64(nopeParam1);
+            var sqlencoded2 = SystemUtils.ToBase64(nopeParam2);
+            var sqlencoded3 = SystemUtils.ToBase64(nopeParam3);
 
             DataQuery dataQuery;
             dataQuery = new DataQuery();
