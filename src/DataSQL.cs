@@ -148,20 +148,18 @@ public class DataSQL
         SQLiteDataReader oReader = oCmd.ExecuteReader();
 
         System.Collections.ArrayList list = new ArrayList();
-        int i = 0;
         while (oReader.Read())
         {
             Hashtable val = new Hashtable();
-            val.Add("Id", (int)oReader.GetInt32(0));
-            val.Add("X_CONN_NAME", (String)oReader.GetString(1));
-            val.Add("X_CONN_TYPE", (String)oReader.GetString(2));
-            val.Add("X_PASS", (String)oReader.GetString(3));
-            val.Add("X_URL", (String)oReader.GetString(4));
-            val.Add("X_USER", (String)oReader.GetString(5));
-            val.Add("X_CONFIGURED", (String)oReader.GetString(6));
+            val.Add("Id", oReader.GetInt32(0));
+            val.Add("X_CONN_NAME", oReader.GetString(1));
+            val.Add("X_CONN_TYPE", oReader.GetString(2));
+            val.Add("X_PASS", oReader.GetString(3));
+            val.Add("X_URL", oReader.GetString(4));
+            val.Add("X_USER", oReader.GetString(5));
+            val.Add("X_CONFIGURED", oReader.GetString(6));
 
             list.Add(val);
-            i++;
         }
         conn.Close();
 
@@ -230,7 +228,7 @@ public class DataSQL
         SQLiteDataReader oReader = oCmd.ExecuteReader();
         while (oReader.Read())
         {
-            val = (int)oReader.GetInt32(0);
+            val = oReader.GetInt32(0);
         }
         conn.Close();
 
@@ -260,15 +258,13 @@ public class DataSQL
         SQLiteConnection conn = getConnection();
         SQLiteCommand oCmd = conn.CreateCommand();
 
-        String sql2 = sql;
-
-        if (getHistoryExists(sql2) < 1)
+        if (getHistoryExists(sql) < 1)
         {
             deleteDataOldHistory();
 
             oCmd.CommandText = "INSERT INTO XX_TAB_HIST (X_CONN, X_SQL, X_EXEC_TIME) VALUES(@conn, @sql, CURRENT_TIMESTAMP); ";
             oCmd.Parameters.AddWithValue("@conn", connName);
-            oCmd.Parameters.AddWithValue("@sql", sql2);
+            oCmd.Parameters.AddWithValue("@sql", sql);
             Console.WriteLine("postDataHistory " + oCmd.CommandText);
             oCmd.ExecuteNonQuery();
         }
@@ -287,19 +283,17 @@ public class DataSQL
         SQLiteDataReader oReader = oCmd.ExecuteReader();
 
         System.Collections.ArrayList list = new ArrayList();
-        int i = 0;
         while (oReader.Read())
         {
             Hashtable val = new Hashtable();
-            val.Add("ID", (int)oReader.GetInt32(0));
-            val.Add("X_SQL", (String)oReader.GetString(1));
-            val.Add("X_CONN", (String)oReader.GetString(2));
+            val.Add("ID", oReader.GetInt32(0));
+            val.Add("X_SQL", oReader.GetString(1));
+            val.Add("X_CONN", oReader.GetString(2));
             // GetString on a DATETIME column relies on the provider returning text for it, such as
             // "2020-01-02 03:04:05".
-            val.Add("X_EXEC_TIME", (String)oReader.GetString(3));
+            val.Add("X_EXEC_TIME", oReader.GetString(3));
 
             list.Add(val);
-            i++;
         }
         conn.Close();
 
@@ -312,11 +306,10 @@ public class DataSQL
     {
         SQLiteConnection conn = getConnection();
         SQLiteCommand oCmd = conn.CreateCommand();
-        String sql2 = sql;
         // A new favourite starts with an empty name rather than NULL, so GetString in
         // getSQLFavorites does not meet a null; updateSQLFavorites sets the name later.
         oCmd.CommandText = "INSERT INTO XX_TAB_FAVORITES (X_NAME, X_SQL) VALUES('', @sql); ";
-        oCmd.Parameters.AddWithValue("@sql", sql2);
+        oCmd.Parameters.AddWithValue("@sql", sql);
         Console.WriteLine("postDataFavorites " + oCmd.CommandText);
         oCmd.ExecuteNonQuery();
         conn.Close();
@@ -344,16 +337,14 @@ public class DataSQL
         SQLiteDataReader oReader = oCmd.ExecuteReader();
 
         System.Collections.ArrayList list = new ArrayList();
-        int i = 0;
         while (oReader.Read())
         {
             Hashtable val = new Hashtable();
-            val.Add("ID", (int)oReader.GetInt32(0));
-            val.Add("X_NAME", (String)oReader.GetString(1));
-            val.Add("X_SQL", (String)oReader.GetString(2));
+            val.Add("ID", oReader.GetInt32(0));
+            val.Add("X_NAME", oReader.GetString(1));
+            val.Add("X_SQL", oReader.GetString(2));
 
             list.Add(val);
-            i++;
         }
         conn.Close();
 
