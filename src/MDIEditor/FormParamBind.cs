@@ -94,7 +94,7 @@ namespace MDIEditor
 			        TextBox txtBox = (TextBox)control;
 			        this.queryExecute = SystemUtils.replaceParam(this.queryExecute, ":" + txtBox.Name.Replace("text_",""), "'" + txtBox.Text.Replace("'", "''") + "'");
 
-			        SystemUtils.saveParamVale(":" + txtBox.Name.Replace("text_", ""), txtBox.Text);
+			        SystemUtils.saveParamValue(":" + txtBox.Name.Replace("text_", ""), txtBox.Text);
 		        }
 	        }
 
@@ -122,7 +122,7 @@ namespace MDIEditor
 			        TextBox txtBox = (TextBox)control;
 			        var desc = SystemUtils.getParamValue(":" + txtBox.Name.Substring(5));
 
-			        txtBox.Text = desc.ToString();
+			        txtBox.Text = desc;
 		        }
 	        }
 	        

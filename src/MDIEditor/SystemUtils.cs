@@ -78,7 +78,7 @@ namespace MDIEditor
             return pieces;
         }
 
-        public static void saveParamVale(string name, string value)
+        public static void saveParamValue(string name, string value)
         {
             paramValues[name] = value;
         }
