@@ -104,7 +104,7 @@ namespace MDIEditor
 
             gridResult.ColumnHeadersDefaultCellStyle.Font = new Font(Control.DefaultFont, FontStyle.Bold);
             gridResult.RowPrePaint += GridResult_RowPrePaint;
-            gridResult.RowPostPaint += DataGridView1_RowPostPaint;
+            gridResult.RowPostPaint += GridResult_RowPostPaint;
             txtEditor.TextChanged += TbxEditor_TextChanged;
 
             btnSave.Enabled = false;
@@ -268,17 +268,15 @@ namespace MDIEditor
 
         private void btnPlay_Click(object sender, EventArgs e)
         {
-            string currentDate = string.Empty;
-
-            currentDate = System.DateTime.Now.ToString("yyyy-MM-dd");
+            string currentDate = System.DateTime.Now.ToString("yyyy-MM-dd");
 
             // The login dialog appears at most once per calendar day, keyed on a "yyyy-MM-dd"
             // string. Execution continues whatever the dialog returns.
             if (Program.dataLogin != currentDate)
             {
-                FormLogin f1 = new FormLogin();
+                FormLogin formLogin = new FormLogin();
 
-                f1.ShowDialog();
+                formLogin.ShowDialog();
                 
             }
             gridResult.DataSource = new DataTable();
@@ -345,7 +343,7 @@ namespace MDIEditor
                 queryExecute = txtEditor.Text;
 
             }
-            string query = queryExecute.ToString();
+            string query = queryExecute;
 
 
             DataSQL dataSql = new DataSQL();
@@ -366,16 +364,16 @@ namespace MDIEditor
             {
                 FormParamBind frm = new FormParamBind();
                 t = txtEditor.SelectedText;
-                string qx = "";
+                string sqlToBind = "";
                 if (t.Trim().Length > 0)
                 {
-                    qx = t;
+                    sqlToBind = t;
                 }
                 else
                 {
-                    qx = txtEditor.Text; 
+                    sqlToBind = txtEditor.Text; 
                 }
-                frm.callForm(pcols, qx);
+                frm.callForm(pcols, sqlToBind);
                 txtRownum.Enabled = true;
                 query = completeQuery;
 
@@ -408,17 +406,17 @@ namespace MDIEditor
                 // The wrapped SQL goes to newSplit with a chunk size of one third of its length,
                 // rounded down. For example, 90 characters give a size of 30. The three indexings
                 // below assume newSplit returns at least three pieces.
-                var CSQLParams = SystemUtils.newSplit(sqlText, (int)(sqlText.Length / 3));
+                var sqlPieces = SystemUtils.newSplit(sqlText, sqlText.Length / 3);
 
-                var nopeParam1 = CSQLParams.ToArray()[0].ToString();
-                var nopeParam2 = CSQLParams.ToArray()[1].ToString();
-                var nopeParam3 = CSQLParams.ToArray()[2].ToString();
+                var sqlPiece1 = sqlPieces[0];
+                var sqlPiece2 = sqlPieces[1];
+                var sqlPiece3 = sqlPieces[2];
 
                 // Each piece is Base64-encoded separately, and the three are passed to the report
                 // call as separate arguments in this order.
-                string sqlencoded1 = SystemUtils.ToBase64(nopeParam1);
-                string sqlencoded2 = SystemUtils.ToBase64(nopeParam2);
-                string sqlencoded3 = SystemUtils.ToBase64(nopeParam3);
+                string sqlencoded1 = SystemUtils.ToBase64(sqlPiece1);
+                string sqlencoded2 = SystemUtils.ToBase64(sqlPiece2);
+                string sqlencoded3 = SystemUtils.ToBase64(sqlPiece3);
 
                 dataQuery = new DataQuery();
 
@@ -551,7 +549,7 @@ namespace MDIEditor
 
                             // This match is case-sensitive. Each match scrolls the grid to itself,
                             // so the view ends on the last match in row-then-column order.
-                            if (cellValueStr != null && cellValueStr.ToString().Length > 0 && cellValueStr.IndexOf(txt) > -1)
+                            if (cellValueStr != null && cellValueStr.Length > 0 && cellValueStr.IndexOf(txt) > -1)
                             {
 
                                 gridResult.Rows[row].Cells[i].Style.BackColor = Color.Yellow;
@@ -563,9 +561,8 @@ namespace MDIEditor
                     }
                 }
             }
-            catch (Exception ex1)
+            catch (Exception)
             {
-                var codeAeroSearch = ex1.Message;
             }
         }
 
@@ -608,9 +605,8 @@ namespace MDIEditor
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception)
             {
-                var codeAeroSearch = ex2.Message;
             }
         }
 
@@ -624,22 +620,21 @@ namespace MDIEditor
 
             DataTable table = new DataTable();
             table.Columns.Add(new DataColumn("Id"));
-            table.Columns.Add(new DataColumn("Connecton"));
+            table.Columns.Add(new DataColumn("Connection"));
 
             DataSQL dataSql = new DataSQL();
 
-            ArrayList arrRetDet = new ArrayList();
-            arrRetDet = dataSql.readData("%");
+            ArrayList connections = dataSql.readData("%");
 
 
             // A placeholder row with an empty Id sits at index 0. The selection handler treats
             // index 0 as "no connection".
             DataRow dRow = table.NewRow();
                 dRow["Id"] = "";
-                dRow["Connecton"] = "Select or F8";
+                dRow["Connection"] = "Select or F8";
                 table.Rows.Add(dRow);
 
-            foreach (Hashtable arr in arrRetDet)
+            foreach (Hashtable arr in connections)
             {
 
                
@@ -648,7 +643,7 @@ namespace MDIEditor
                 DataRow thisRow = table.NewRow();
 
                 thisRow["Id"] = arr["Id"];
-                thisRow["Connecton"] = arr["X_CONN_NAME"];
+                thisRow["Connection"] = arr["X_CONN_NAME"];
                 table.Rows.Add(thisRow);
 
                 // Play is enabled as soon as at least one saved connection exists.
@@ -656,7 +651,7 @@ namespace MDIEditor
                
             }
 
-            comboConnections.DisplayMember = "Connecton";
+            comboConnections.DisplayMember = "Connection";
             comboConnections.ValueMember = "Id";
             comboConnections.DataSource = table;
             comboConnections.Enabled = true;
@@ -678,18 +673,17 @@ namespace MDIEditor
 
         try
         {
-            int n1 = comboConnections.SelectedIndex;            
+            int selectedIndex = comboConnections.SelectedIndex;
             // Ids pass through a string DataColumn, so SelectedValue is a string and is parsed
             // back to int here. An exception from the lookup is written to the console, and
             // clears conexao and disables Play as the placeholder does.
-            string n2 = (string)comboConnections.SelectedValue;
-            string n3 = comboConnections.Text;
+            string selectedId = (string)comboConnections.SelectedValue;
             // Choosing the placeholder clears conexao and disables Play.
-            if (n1 > 0)
+            if (selectedIndex > 0)
                         {
                 DataSQL dataSql = new DataSQL();
 
-                conexao = (MDIEditor.models.Conexao)dataSql.getConexao(int.Parse(n2));
+                conexao = (MDIEditor.models.Conexao)dataSql.getConexao(int.Parse(selectedId));
                 btnPlay.Enabled = true;
                 btnHistory.Enabled = true;
             }
@@ -725,7 +719,7 @@ namespace MDIEditor
                     sfd.Filter = "CSV Data (*.CSV)|*.csv";
                     // The title's unsaved marker is stripped for the default name, so
                     // "report.sql*" becomes "report.sql.csv".
-                    sfd.FileName = this.Text.ToString()?.Replace("*","") + ".csv";
+                    sfd.FileName = this.Text.Replace("*","") + ".csv";
                     sfd.FilterIndex = 1;
 
                     if (sfd.ShowDialog() == DialogResult.OK)
@@ -791,11 +785,10 @@ namespace MDIEditor
                     {
                         // Dragging from a cell offers its column header text, with special
                         // characters removed. Exceptions from the drag are swallowed.
-                        gridResult.DoDragDrop(SystemUtils.RemoveSpecialCharacters(gridResult.Columns[e.ColumnIndex].HeaderText.ToString()), DragDropEffects.Copy);
+                        gridResult.DoDragDrop(SystemUtils.RemoveSpecialCharacters(gridResult.Columns[e.ColumnIndex].HeaderText), DragDropEffects.Copy);
                         
-                    }catch (Exception exa)
+                    }catch (Exception)
                 {
-                    var ecw = exa.Message;
                 }
 
 
@@ -895,7 +888,7 @@ namespace MDIEditor
 
         private void btnExecute_Click(object sender, EventArgs e)
         {
-            string query = queryExecute.ToString();
+            string query = queryExecute;
             query = query.Replace('\t', ' ');
             query = query.Replace("\t", " ");
 
@@ -909,21 +902,18 @@ namespace MDIEditor
             string sqlText = "SELECT * FROM ( \n" + query + "\n ) WHERE ROWNUM < " + (int.Parse(txtRownum.Text) + 1).ToString() + "    ";
 
            
-            string s = sqlText;
+            var sqlPieces = SystemUtils.newSplit(sqlText, sqlText.Length / 3);
 
-            var CSQLParams = SystemUtils.newSplit(s, (int)(s.Length / 3));
-
-            var nopeParam1 = CSQLParams.ToArray()[0].ToString();
-            var nopeParam2 = CSQLParams.ToArray()[1].ToString();
-            var nopeParam3 = CSQLParams.ToArray()[2].ToString();
+            var sqlPiece1 = sqlPieces[0];
+            var sqlPiece2 = sqlPieces[1];
+            var sqlPiece3 = sqlPieces[2];
 
             // UTF-8 Base64, as in executeSQL, so accented text survives into the pieces.
-            var sqlencoded1 = SystemUtils.ToBase64(nopeParam1);
-            var sqlencoded2 = SystemUtils.ToBase64(nopeParam2);
-            var sqlencoded3 = SystemUtils.ToBase64(nopeParam3);
+            var sqlencoded1 = SystemUtils.ToBase64(sqlPiece1);
+            var sqlencoded2 = SystemUtils.ToBase64(sqlPiece2);
+            var sqlencoded3 = SystemUtils.ToBase64(sqlPiece3);
 
-            DataQuery dataQuery;
-            dataQuery = new DataQuery();
+            DataQuery dataQuery = new DataQuery();
 
                 string retString = Task.Run(() => dataQuery.callRunReport(conexao.ConnUser, conexao.ConnPass, conexao.ConnUrl, sqlencoded1, sqlencoded2, sqlencoded3)).Result;
 
@@ -1047,7 +1037,7 @@ namespace MDIEditor
             else
             {
                 DataSQL dataSQL = new DataSQL();
-                dataSQL.postDataFavorites(SystemUtils.ToBase64(txtEditor.Text.ToString()));
+                dataSQL.postDataFavorites(SystemUtils.ToBase64(txtEditor.Text));
 
             }
         }
@@ -1088,10 +1078,8 @@ namespace MDIEditor
                 mIsSaved = false;
                 btnSave.Enabled = true;
             }
-            catch (Exception exp)
+            catch (Exception)
             {
-                var rexpv = exp.Message;
-
             }
             // Every text change clears all styles and re-highlights the entire text, so the cost
             // grows with document size.
@@ -1206,7 +1194,7 @@ namespace MDIEditor
             }
         
 
-        private void DataGridView1_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+        private void GridResult_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
         {
             //Set row numbers in the row header cell
 
@@ -1245,32 +1233,31 @@ namespace MDIEditor
         {
             DataTable table = new DataTable();
             table.Columns.Add(new DataColumn("Id"));
-            table.Columns.Add(new DataColumn("Connecton"));
+            table.Columns.Add(new DataColumn("Connection"));
 
             DataSQL dataSql = new DataSQL();
 
-            ArrayList arrRetDet = new ArrayList();
-            arrRetDet = dataSql.readData("%");
+            ArrayList connections = dataSql.readData("%");
 
 
             DataRow dRow = table.NewRow();
             dRow["Id"] = "";
-            dRow["Connecton"] = "Select or F8";
+            dRow["Connection"] = "Select or F8";
             table.Rows.Add(dRow);
 
-            foreach (Hashtable arr in arrRetDet)
+            foreach (Hashtable arr in connections)
             {
 
                 DataRow thisRow = table.NewRow();
                 thisRow["Id"] = arr["Id"];
-                thisRow["Connecton"] = arr["X_CONN_NAME"];
+                thisRow["Connection"] = arr["X_CONN_NAME"];
                 table.Rows.Add(thisRow);
 
                 btnPlay.Enabled = true;
                
             }
 
-            comboConnections.DisplayMember = "Connecton";
+            comboConnections.DisplayMember = "Connection";
             comboConnections.ValueMember = "Id";
             comboConnections.DataSource = table;
             comboConnections.Enabled = true;
@@ -1281,7 +1268,7 @@ namespace MDIEditor
         {
             // This copies the header of the last right-clicked column, not the current cell's
             // column.
-            Clipboard.SetDataObject(SystemUtils.RemoveSpecialCharacters(gridResult.Columns[colHeaderClicked].HeaderText.ToString()), true);
+            Clipboard.SetDataObject(SystemUtils.RemoveSpecialCharacters(gridResult.Columns[colHeaderClicked].HeaderText), true);
 
         }
 
@@ -1289,7 +1276,6 @@ namespace MDIEditor
         {
             if (gridResult.CurrentCell != null)
             {
-                int x = gridResult.CurrentCell.ColumnIndex;
                 Clipboard.SetDataObject(Convert.ToString(gridResult.CurrentCell.Value),true);
             }
         }
@@ -1309,7 +1295,7 @@ namespace MDIEditor
             {
                 // The right-clicked column is remembered for the "Copy Header text" item. Before
                 // any right-click it stays 0.
-                colHeaderClicked = (int) e.ColumnIndex;
+                colHeaderClicked = e.ColumnIndex;
                 Point pos = gridResult.PointToClient(Cursor.Position);
                 contextMenuGrid.Show(gridResult, pos);
             }
